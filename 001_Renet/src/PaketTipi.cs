@@ -1,0 +1,15 @@
+using System.Collections.Concurrent;
+using System.Net.Sockets;
+
+namespace Renet
+{
+    /// <summary>
+    /// Members take values 0, 1, 2 in declaration order; reordering renumbers them.
+    /// </summary>
+    public enum PaketTipi
+    {
+        duzenli,
+        duzensiz,
+        sistem,
+    }
+}

@@ -1,0 +1,992 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Text;
+using R.Process;
+using UnityEngine;
+
+/// <summary>
+/// Tüm ipliklerde Send kilitlenmelerinin önüne geçmek için paketi RPC olarak İŞLETMEK sadece read ve write e izin veren yapı oluşturmak için . 3.0
+/// </summary>
+namespace R.Net
+{
+    /// <summary>
+    /// Uygulamanızda küçük ve büyük veriler arasında sınırlamaya ihtiyac olmadan gonderebilirsiniz.
+    /// </summary>
+    public class Packet: IDisposable
+    {
+        /// <summary>
+        /// Byte dizisine dönüştürümek için sścedimiz değildir
+        /// </summary>
+        public byte[] buffer, data;
+        /// <summary>
+        /// Yeni paket oluştururkan otomatik uzunluk oalrak işaretler
+        /// </summary>
+        public bool autoLength;
+        /// <summary>
+        /// Kaçı byte okunması / okunacağını bildirmek için
+        /// </summary>
+        public int index = 0;
+
+        /// <summary>
+        /// isteğe bağlı veri paketleri oluşturun. New'nin tüm dışındaki parametreler.
+        /// </summary>
+        public Packet()
+        {
+            autoLength = true;
+            buffer = new byte[1024];
+        }
+
+        /// <summary>
+        /// Tamamlanmış tampon ile paketini oluşturun, ilk uzunluğu veri paketi okuyun. Alınan veriler paketleri için
+        /// </summary>
+        /// <param name="receiveData">Tüm alınan veri</param>
+        /// <param name="startIndex">Okuma Sı</param>
+        /// <param name="packetLength">büyüklüğünü okunacak</param>
+        internal Packet(byte[] receiveData, int startIndex, int packetLength)
+        {
+            buffer = new byte[packetLength];
+            Array.Copy(receiveData, startIndex, buffer, 0, packetLength);
+        }
+
+        /// <summary>
+        /// değeri okunacak /boolean - 1 byte - Beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Enum'un</param>
+        public void writeEnum(Enum value)
+        {
+            byte[] enm = { Convert.ToByte(value) };
+            WriteBuffer(enm);
+        }
+
+        /// <summary>
+        /// boolean değeri okur /boolean - 1 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Deter dizisi bool</param>
+        public void writeBool(bool value)
+        {
+            byte[] bol = { Convert.ToByte(value) };
+            WriteBuffer(bol);
+        }
+        public void writeBoolArray(bool[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeBool(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// Byte değeri okunacak / byte - 1 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer </param>
+        public void writeByte(Byte value)
+        {
+            byte[] b = { value };
+            WriteBuffer(b);
+        }
+        public void writeByteArray(Byte[] array)
+        {
+            writeInt32(array.Length);
+            WriteBuffer(array);
+        }
+
+        /// <summary>
+        /// Int16 değeri okunacak / short - 2 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeInt16(Int16 value)
+        {
+            WriteBuffer(BitConverter.GetBytes(value));
+        }
+        public void writeInt16Array(Int16[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeInt16(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// int değeri okunacaktır / int - 4 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeInt32(Int32 value)
+        {
+            WriteBuffer(BitConverter.GetBytes(value));
+        }
+        public void writeInt32Array(Int32[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeInt32(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// int64 değeri okunacaktır / uzun - 8 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeInt64(Int64 value)
+        {
+            WriteBuffer(BitConverter.GetBytes(value));
+        }
+        public void yazInt64Array(Int64[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeInt64(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// Float değere okunacak / kayan - 4 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeFloat(float value)
+        {
+            WriteBuffer(BitConverter.GetBytes(value));
+        }
+        public void writeFloatArray(float[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeFloat(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// Double değer okunacak / Double - 8 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeDouble(Double value)
+        {
+            WriteBuffer(BitConverter.GetBytes(value));
+        }
+        public void writeDoubleArray(Double[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeDouble(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// Decimel değeri okunacak / ondalık - 8 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeDecimal(Decimal value)
+        {
+            writeString(value.ToString());
+        }
+        public void writeDecimalArray(Decimal[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeString(array[i].ToString());
+            }
+        }
+
+        /// <summary>
+        /// char okunacak / Char - 2 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeChar(Char value)
+        {
+            WriteBuffer(BitConverter.GetBytes(value));
+        }
+        public void writeCharArray(Char[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeChar(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// String değeri okunacak / string - 4 + (ps.length) byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeString(String value)
+        {
+            if (value == null)
+            {
+                writeInt32(0);
+                return;
+            }
+
+            byte[] stringByte = Rconvert.strigToByte(value);
+            writeInt32(stringByte.Length);
+            WriteBuffer(stringByte);
+        }
+        public void writeStringArray(String[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeString(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// VAR DateTime değer / DateTime okunacak - 8 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeDateTime(DateTime value)
+        {
+            WriteBuffer(BitConverter.GetBytes(value.Ticks));
+        }
+        public void writeDateTimeArray(DateTime[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeDateTime(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// Vector2 değeri okunacak / Vector2 - (4x2) 8 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeVector2(Vector2 value)
+        {
+            writeFloat(value.x);
+            writeFloat(value.y);
+        }
+        public void writeVector2Array(Vector2[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeVector2(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// Vector3 değeri okunacak / Vector3 - (4x3) 12 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeVector3(Vector3 value)
+        {
+            writeFloat(value.x);
+            writeFloat(value.y);
+            writeFloat(value.z);
+        }
+        public void writeVector3Array(Vector3[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeVector3(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// Vector4 değeri okunacak / Vector4 - (4x4) 16 byte - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="value">Okunacak değer</param>
+        public void writeVector4(Vector4 value)
+        {
+            writeFloat(value.x);
+            writeFloat(value.y);
+            writeFloat(value.z);
+            writeFloat(value.w);
+        }
+        public void writeVector4Array(Vector4[] array)
+        {
+            writeInt32(array.Length);
+            for (int i = 0; i < array.Length; i++)
+            {
+                writeVector4(array[i]);
+            }
+        }
+
+        /// <summary>
+        /// Jenerik veri yazıyoruz / Dinamik ralın - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="obj">veri yaz</param>
+        public void writeObject(object obj)
+        {
+            writeObject(obj, false);
+        }
+        /// <summary>
+        /// Jenerik veri yazar / Yansıtmayı kullanarak dinamik akıcı - Yardımcı public özelliğidir.
+        /// </summary>
+        /// <param name="obj">zorlu yazar</param>
+        /// <param name="checkAttribute">özniteliğine sahip gönderilen alanlarını görmezden gelir</param>
+        public void writeObject(object obj, bool checkAttribute)
+        {
+            if (obj == null)
+                return;
+
+            Type type = obj.GetType();
+
+            if (type.IsEnum)
+            {
+                writeEnum((Enum)obj);
+                return;
+            }
+            #region Primitives
+
+            if (type == typeof(bool))
+            {
+                writeBool((bool)obj);
+                return;
+            }
+            if (type == typeof(bool[]))
+            {
+                writeBoolArray((bool[])obj);
+                return;
+            }
+            if (type == typeof(Byte))
+            {
+                writeByte((Byte)obj);
+                return;
+            }
+            if (type == typeof(Byte[]))
+            {
+                writeByteArray((Byte[])obj);
+                return;
+            }
+            if (type == typeof(Int16))
+            {
+                writeInt16((Int16)obj);
+                return;
+            }
+            if (type == typeof(Int16[]))
+            {
+                writeInt16Array((Int16[])obj);
+                return;
+            }
+            if (type == typeof(Int32))
+            {
+                writeInt32((Int32)obj);
+                return;
+            }
+            if (type == typeof(Int32[]))
+            {
+                writeInt32Array((Int32[])obj);
+                return;
+            }
+            if (type == typeof(Int64))
+            {
+                writeInt64((Int64)obj);
+                return;
+            }
+            if (type == typeof(Int64[]))
+            {
+                yazInt64Array((Int64[])obj);
+                return;
+            }
+            if (type == typeof(float))
+            {
+                writeFloat((float)obj);
+                return;
+            }
+            if (type == typeof(float[]))
+            {
+                writeFloatArray((float[])obj);
+                return;
+            }
+            if (type == typeof(Double))
+            {
+                writeDouble((Double)obj);
+                return;
+            }
+            if (type == typeof(Double[]))
+            {
+                writeDoubleArray((Double[])obj);
+                return;
+            }
+            if (type == typeof(decimal))
+            {
+                writeDecimal((decimal)obj);
+                return;
+            }
+            if (type == typeof(decimal[]))
+            {
+                writeDecimalArray((decimal[])obj);
+                return;
+            }
+            if (type == typeof(char))
+            {
+                writeChar((char)obj);
+                return;
+            }
+            if (type == typeof(char[]))
+            {
+                writeCharArray((char[])obj);
+                return;
+            }
+            if (type == typeof(string))
+            {
+                writeString((string)obj);
+                return;
+            }
+            if (type == typeof(string[]))
+            {
+                writeStringArray((string[])obj);
+                return;
+            }
+            if (type == typeof(DateTime))
+            {
+                writeDateTime((DateTime)obj);
+                return;
+            }
+            if (type == typeof(DateTime[]))
+            {
+                writeDateTimeArray((DateTime[])obj);
+                return;
+            }
+            if (type == typeof(Vector2))
+            {
+                writeVector2((Vector2)obj);
+                return;
+            }
+            if (type == typeof(Vector2[]))
+            {
+                writeVector2Array((Vector2[])obj);
+                return;
+            }
+            if (type == typeof(Vector3))
+            {
+                writeVector3((Vector3)obj);
+                return;
+            }
+            if (type == typeof(Vector3[]))
+            {
+                writeVector3Array((Vector3[])obj);
+                return;
+            }
+            if (type == typeof(Vector4))
+            {
+                writeVector4((Vector4)obj);
+                return;
+            }
+            if (type == typeof(Vector4[]))
+            {
+                writeVector4Array((Vector4[])obj);
+                return;
+            }
+            #endregion
+
+            if (type.IsGenericType)
+            {
+                if (type.ToString().StartsWith("System.Collections.Generic.List"))
+                {
+                    IEnumerable list = (IEnumerable)obj;
+                    int count = (int)list.GetType().GetProperty("Count").GetValue(obj, null);
+                    writeInt32(count);
+
+                    foreach (object item in list)
+                    {
+                        writeObject(item, checkAttribute);
+                    }
+
+                    return;
+                }
+
+                if (type.ToString().StartsWith("System.Collections.Generic.Dictionary"))
+                {
+                    IDictionary dic = (IDictionary)obj;
+                    int count = (int)dic.GetType().GetProperty("Count").GetValue(obj, null);
+                    writeInt32(count);
+
+                    foreach (DictionaryEntry item in dic)
+                    {
+                        writeObject(item.GetType().GetProperty("Key").GetValue(item, null), checkAttribute);
+                        writeObject(item.GetType().GetProperty("Value").GetValue(item, null), checkAttribute);
+                    }
+                    return;
+                }
+            }
+
+
+            FieldInfo[] fieldInfo = obj.GetType().GetFields();
+            for (int i = 0; i < fieldInfo.Length; i++)
+            {
+                object fieldValue = fieldInfo[i].GetValue(obj);
+                if (checkAttribute && fieldInfo[i].GetCustomAttributes(typeof(PrivateAttribute), true).Length > 0)
+                    continue;
+                if (fieldValue == null)
+                    fieldValue = CreateObject(fieldInfo[i].FieldType);
+                writeObject(fieldValue, checkAttribute);
+            }
+        }
+
+        //read -----------------------------------------------------
+        private int readLength(int elementSize)
+        {
+            int length = readInt32();
+            if (length < 0 || (long)length * elementSize > buffer.Length - index)
+                throw new IndexOutOfRangeException();
+            return length;
+        }
+        public T readEnum<T>()
+        {
+            T value = ((T)Enum.ToObject(typeof(T), buffer[index]));
+            index++;
+            return value;
+        }
+
+        public bool readBool()
+        {
+            bool value = Convert.ToBoolean(buffer[index]);
+            index++;
+            return value;
+        }
+        public bool[] readBoolArray()
+        {
+            bool[] array = new bool[readLength(1)];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readBool();
+            }
+            return array;
+        }
+
+        public Byte readByte()
+        {
+            var value = buffer[index];
+            index++;
+            return value;
+        }
+        public Byte[] readByteArray()
+        {
+            Byte[] array = new Byte[readLength(1)];
+            Array.Copy(buffer, index, array, 0, array.Length);
+            index += array.Length;
+            return array;
+        }
+
+        public Int16 readInt16()
+        {
+            Int16 value = BitConverter.ToInt16(buffer, index);
+            index += sizeof(Int16);
+            return value;
+        }
+        public Int16[] readInt16Array()
+        {
+            Int16[] array = new Int16[readLength(sizeof(Int16))];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readInt16();
+            }
+            return array;
+        }
+
+        public Int32 readInt32()
+        {
+            Int32 value = BitConverter.ToInt32(buffer, index);
+            index += sizeof(Int32);
+            return value;
+        }
+        public Int32[] readInt32Array()
+        {
+            Int32[] array = new Int32[readLength(sizeof(Int32))];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readInt32();
+            }
+            return array;
+        }
+
+        public Int64 readInt64()
+        {
+            Int64 value = BitConverter.ToInt64(buffer, index);
+            index += sizeof(Int64);
+            return value;
+        }
+        public Int64[] readInt64Array()
+        {
+            Int64[] array = new Int64[readLength(sizeof(Int64))];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readInt64();
+            }
+            return array;
+        }
+
+        public float readFloat()
+        {
+            float value = BitConverter.ToSingle(buffer, index);
+            index += sizeof(float);
+            return value;
+        }
+        public float[] readFloatArray()
+        {
+            float[] array = new float[readLength(sizeof(float))];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readFloat();
+            }
+            return array;
+        }
+
+        public Double readDouble()
+        {
+            Double value = BitConverter.ToDouble(buffer, index);
+            index += sizeof(Double);
+            return value;
+        }
+        public Double[] readDoubleArray()
+        {
+            Double[] array = new Double[readLength(sizeof(Double))];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readDouble();
+            }
+            return array;
+        }
+
+        public decimal readDecimal()
+        {
+            return Convert.ToDecimal(readString());
+        }
+        public decimal[] readDecimalArray()
+        {
+            decimal[] array = new decimal[readLength(sizeof(Int32))];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = Convert.ToDecimal(readString());
+            }
+            return array;
+        }
+
+        public char readChar()
+        {
+            char value = BitConverter.ToChar(buffer, index);
+            index += sizeof(char);
+            return value;
+        }
+        public char[] readCharArray()
+        {
+            char[] array = new char[readLength(sizeof(char))];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readChar();
+            }
+            return array;
+        }
+
+        public string readString()
+        {
+            int stringLength = readLength(1);
+            string value = Rconvert.byteToString(buffer, index, stringLength);
+            index += stringLength;
+            return value;
+        }
+        public string[] readStringArray()
+        {
+            string[] array = new string[readLength(sizeof(Int32))];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readString();
+            }
+            return array;
+        }
+
+        public DateTime readDateTime()
+        {
+            DateTime value = DateTime.FromBinary(BitConverter.ToInt64(buffer, index));
+            index += 8;
+            return value;
+        }
+        public DateTime[] readDatetimeArray()
+        {
+            DateTime[] array = new DateTime[readLength(sizeof(Int64))];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readDateTime();
+            }
+            return array;
+        }
+
+        public Vector2 readVector2()
+        {
+            return new Vector2(readFloat(), readFloat());
+        }
+        public Vector2[] readVector2Array()
+        {
+            Vector2[] array = new Vector2[readLength(sizeof(float) * 2)];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readVector2();
+            }
+            return array;
+        }
+
+        public Vector3 readVector3()
+        {
+            return new Vector3(readFloat(), readFloat(), readFloat());
+        }
+        public Vector3[] readVector3Array()
+        {
+            Vector3[] array = new Vector3[readLength(sizeof(float) * 3)];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readVector3();
+            }
+            return array;
+        }
+
+        public Vector4 readVector4()
+        {
+            return new Vector4(readFloat(), readFloat(), readFloat(), readFloat());
+        }
+        public Vector4[] readVector4Dizi()
+        {
+            Vector4[] array = new Vector4[readLength(sizeof(float) * 4)];
+            for (int i = 0; i < array.Length; i++)
+            {
+                array[i] = readVector4();
+            }
+            return array;
+        }
+
+        /// <summary>
+        /// Jenerik veri okuyoruz / Dinamik okuma - beyan kitaplığıdır
+        /// </summary>
+        /// <param name="obj">veri okundu</param>
+        public object readObject(object obj)
+        {
+            return readObject(obj, false);
+        }
+        /// <summary>
+        /// Jenerik veri okur / Yansıtmayı kullanarak dinamik okuma - Yardımcı public özelliğidir.
+        /// </summary>
+        /// <param name="obj">Zorlu yazar</param>
+        /// <param name="checkAttribute">özellikle alanlarını görmezden</param>
+        public object readObject(object obj, bool checkAttribute)
+        {
+            if (obj == null)
+                return null;
+
+            Type type = obj.GetType();
+
+            if (type.IsEnum) //Enum
+            {
+                index++;
+                return Enum.ToObject(type, buffer[index - 1]);
+            }
+            #region Primitives
+
+            if (type == typeof(bool))
+            {
+                return readBool();
+            }
+            if (type == typeof(bool[]))
+            {
+                return readBoolArray();
+            }
+            if (type == typeof(Byte))
+            {
+                return readByte();
+            }
+            if (type == typeof(Byte[]))
+            {
+                return readByteArray();
+            }
+            if (type == typeof(Int16))
+            {
+                return readInt16();
+            }
+            if (type == typeof(Int16[]))
+            {
+                return readInt16Array();
+            }
+            if (type == typeof(Int32))
+            {
+                return readInt32();
+            }
+            if (type == typeof(Int32[]))
+            {
+                return readInt32Array();
+            }
+            if (type == typeof(Int64))
+            {
+                return readInt64();
+            }
+            if (type == typeof(Int64[]))
+            {
+                return readInt64Array();
+            }
+            if (type == typeof(float))
+            {
+                return readFloat();
+            }
+            if (type == typeof(float[]))
+            {
+                return readFloatArray();
+            }
+            if (type == typeof(Double))
+            {
+                return readDouble();
+            }
+            if (type == typeof(Double[]))
+            {
+                return readDoubleArray();
+            }
+            if (type == typeof(decimal))
+            {
+                return readDecimal();
+            }
+            if (type == typeof(decimal[]))
+            {
+                return readDecimalArray();
+            }
+            if (type == typeof(char))
+            {
+                return readChar();
+            }
+            if (type == typeof(char[]))
+            {
+                return readCharArray();
+            }
+            if (type == typeof(string))
+            {
+                return readString();
+            }
+            if (type == typeof(string[]))
+            {
+                return readStringArray();
+            }
+            if (type == typeof(DateTime))
+            {
+                return readDateTime();
+            }
+            if (type == typeof(DateTime[]))
+            {
+                return readDatetimeArray();
+            }
+            if (type == typeof(Vector2))
+            {
+                return readVector2();
+            }
+            if (type == typeof(Vector2[]))
+            {
+                return readVector2Array();
+            }
+            if (type == typeof(Vector3))
+            {
+                return readVector3();
+            }
+            if (type == typeof(Vector3[]))
+            {
+                return readVector3Array();
+            }
+            if (type == typeof(Vector4))
+            {
+                return readVector4();
+            }
+            if (type == typeof(Vector4[]))
+            {
+                return readVector4Dizi();
+            }
+            #endregion
+
+            if (type.IsGenericType)
+            {
+                if (type.ToString().StartsWith("System.Collections.Generic.List"))
+                {
+                    IList list = (IList)obj;
+                    if (list != null)
+                        list.Clear();
+                    Type genericTypes = list.GetType().GetProperty("Item").PropertyType; // Generic['ının türü
+                    int count = readInt32();
+                    for (int i = 0; i < count; i++)
+                    {
+                        list.Add(readObject(CreateObject(genericTypes), checkAttribute));
+                    }
+                    return list;
+                }
+
+                if (type.ToString().StartsWith("System.Collections.Generic.Dictionary"))
+                {
+                    IDictionary dic = (IDictionary)obj;
+                    Type[] genericTypes = obj.GetType().GetGenericArguments(); //Generic [] türlerini al.
+                    int count = readInt32();
+                    for (int i = 0; i < count; i++)
+                    {
+                        //Add ile ilk Generic örnek ve ardından ile eklenmesine gerek generic ikinci öğe örnek
+                        dic.Add(readObject(CreateObject(genericTypes[0]), checkAttribute), readObject(CreateObject(genericTypes[1]), checkAttribute));
+                    }
+                    return dic;
+                }
+            }
+
+
+            FieldInfo[] fieldInfo = obj.GetType().GetFields();
+            for (int i = 0; i < fieldInfo.Length; i++)
+            {
+                object fieldValue = fieldInfo[i].GetValue(obj);
+                if (checkAttribute && fieldInfo[i].GetCustomAttributes(typeof(PrivateAttribute), true).Length > 0)
+                    continue;
+                if (fieldValue == null)
+                    fieldValue = CreateObject(fieldInfo[i].FieldType);
+                fieldInfo[i].SetValue(obj, readObject(fieldValue, checkAttribute));
+            }
+            return obj;
+        }
+
+        /// <summary>
+        /// DUFFER bayt dizi içinde veri yazmak decimal dizin.
+        /// </summary>
+        private void WriteBuffer(byte[] data)
+        {
+            if (autoLength)
+            {
+                while (buffer.Length < index + data.Length)
+                    Array.Resize(ref buffer, buffer.Length * 2);
+            }
+            data.CopyTo(buffer, index);
+            index += data.Length;
+        }
+        /// <summary>
+        /// Yalnızca Nesne bayt dizi dönüştür Eğer kullanılmış başka paket.
+        /// </summary>
+        /// <param name="addPacketlength">Paket uzunluğunu DUFFER eklemek</param>
+        /// <returns>Byte array</returns>
+        internal byte[] GetBuffer(bool addPacketlength)
+        {
+            if (data == null)
+            {
+                int packetLengthSize = (addPacketlength) ? 4 : 0;
+                data = new byte[index + packetLengthSize];
+                if (addPacketlength)
+                    BitConverter.GetBytes(data.Length).CopyTo(data, 0);
+                Array.Copy(buffer, 0, data, packetLengthSize, index);
+            }
+            return data;
+        }
+
+        private object CreateObject(Type type)
+        {
+            if (type.IsArray)
+            {
+                return Array.CreateInstance(type.GetElementType(), 0);
+            }
+            if (type == typeof(string))
+            {
+                return "";
+            }
+
+            return Activator.CreateInstance(type);
+        }
+
+        public void Dispose()
+        {
+            GC.SuppressFinalize(this);
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System.Net.Sockets;
+using System;
+using UnityEngine;
+
+
+namespace R.Net
+{
+    /// <summary>
+    /// Bu sınıf şeyler olay dayalı basit arka planda çalışır. Bu TCP bağlantı bu şekilde ayarları ile oluşturulur
+    /// </summary>
+    public class TCP : EventManager
+    {
+        public Socket socket;
+        public object lck = new object();
+        public Cyrpto cyrpto = new Cyrpto();
+        /// <summary>
+        /// Güvenli bir şekilde kapatma için ya da kapat durum olabilir
+        /// </summary>
+        public virtual void Close()
+        {
+            if (socket.Connected)
+            {
+                socket.Shutdown(SocketShutdown.Both);
+                socket.Close();
+            }
+        }
+        /// <summary>
+        /// Paket için Send.
+        /// </summary>
+        /// <param name="packet">Veri gönd.</param>
+        public void Send(Packet packet)
+        {
+            try
+            {
+                lock (lck)
+                {
+                    if (socket != null && socket.Connected)
+                    {
+                        byte[] dataToSend = packet.GetBuffer(true);
+                        dataToSend = cyrpto.Convert(dataToSend, 6, dataToSend.Length);
+                        socket.BeginSend(dataToSend, 0, dataToSend.Length, SocketFlags.None, new AsyncCallback(SendingCompleted), null);
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                Error("TCP : Send " + e);
+            }
+        }
+
+        private void SendingCompleted(IAsyncResult ar)
+        {
+            try
+            {
+                if (socket.Connected)
+                    socket.EndSend(ar);
+            }
+            catch (Exception e)
+            {
+                Error("TCP : SendingCompleted " + e);
+            }
+        }
+    }
+}
