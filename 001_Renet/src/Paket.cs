@@ -7,7 +7,7 @@ namespace Renet
 	{
 		public PaketTipi				PaketTipi;
 		public int				PaketAdi;	
-		private List<byte[]>	PaketVeri = new List<byte[]>();
+		public List<byte[]>		PaketVeri = new List<byte[]>();
 
 		public Paket()
 		{
