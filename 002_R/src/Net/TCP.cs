@@ -14,6 +14,39 @@ namespace R.Net
         public object lck = new object();
         public Cyrpto cyrpto = new Cyrpto();
         /// <summary>
+        /// Sunucuya bağlanır; sonuç eventConnectionComplete ile bildirilir.
+        /// </summary>
+        /// <param name="host">Sunucu adresi</param>
+        /// <param name="port">Sunucu portu</param>
+        public void Connect(string host, int port)
+        {
+            try
+            {
+                socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+                socket.BeginConnect(host, port, new AsyncCallback(ConnectCompleted), null);
+            }
+            catch (Exception e)
+            {
+                ConnectionComplete(false);
+                Error("TCP : Connect " + e);
+            }
+        }
+
+        private void ConnectCompleted(IAsyncResult ar)
+        {
+            try
+            {
+                socket.EndConnect(ar);
+            }
+            catch (Exception e)
+            {
+                ConnectionComplete(false);
+                Error("TCP : ConnectCompleted " + e);
+                return;
+            }
+            ConnectionComplete(true);
+        }
+        /// <summary>
         /// Güvenli bir şekilde kapatma için ya da kapat durum olabilir
         /// </summary>
         public virtual void Close()
