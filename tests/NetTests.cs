@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -61,5 +62,39 @@ public class NetTests
         tcp.Connect("127.0.0.1", port);
         Assert.False(await connected.Task.WaitAsync(wait));
         Assert.StartsWith("TCP : ", await error.Task.WaitAsync(wait));
+    }
+
+    [Fact]
+    public void EventsAreRaisedAtOnceOrQueuedUntilRunEventAndNoneAfterReset()
+    {
+        var events = new EventManager();
+        string error = null;
+        var connected = new List<bool>();
+        events.eventError += message => error = message;
+        events.eventConnectionComplete += ok => connected.Add(ok);
+
+        events.Error("hemen");
+        Assert.Equal("hemen", error);
+
+        events.unity = true;
+        events.Error("sonra");
+        events.ConnectionComplete(true);
+        Assert.Equal("hemen", error);
+        Assert.Empty(connected);
+        events.RunEvent();
+        Assert.Equal("sonra", error);
+        Assert.Equal(new[] { true }, connected);
+        events.RunEvent();
+        Assert.Equal(new[] { true }, connected);
+
+        events.ResetEvent();
+        events.Error("yok");
+        events.ConnectionComplete(false);
+        events.RunEvent();
+        events.unity = false;
+        events.Error("yok");
+        events.ConnectionComplete(false);
+        Assert.Equal("sonra", error);
+        Assert.Equal(new[] { true }, connected);
     }
 }

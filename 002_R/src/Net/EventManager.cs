@@ -35,6 +35,15 @@ namespace R.Net
             }
         }
 
+        /// <summary>
+        /// unity = true iken kuyruktaki olayları çağıranın iş parçacığında çalıştırır (Unity'de her karede).
+        /// </summary>
+        public void RunEvent()
+        {
+            while (LSTevents.Count > 0)
+                GetEvent();
+        }
+
 
         internal void AddEvent(Eventler eventAdi) { AddEvent(eventAdi, (Packet)null); }
         internal void AddEvent(Eventler eventAdi, object obje)
