@@ -19,8 +19,8 @@ public class Ic
 public class Kayit
 {
     public Ic ic;
-    public List<int> liste = new List<int>();
-    public Dictionary<string, double> sozluk = new Dictionary<string, double>();
+    public List<string> liste = new List<string>();
+    public Dictionary<string, string> sozluk = new Dictionary<string, string>();
     public Renk renk;
     [Private] public string gizli;
 }
@@ -83,18 +83,22 @@ public class RTests
     public void PacketObjectComesBackWithPrivateFieldsSkippedWhenChecked(bool checkAttribute)
     {
         var sent = new Kayit { ic = new Ic { sayi = 7, ad = "iç" }, renk = Renk.yesil, gizli = "sır" };
-        sent.liste.AddRange(new[] { 1, 2, 3 });
-        sent.sozluk["pi"] = 3.14;
+        sent.liste.AddRange(new[] { "a", null, "c" });
+        sent.sozluk["pi"] = "3.14";
+        sent.sozluk["bos"] = null;
         var p = new Packet();
         p.writeObject(sent, checkAttribute);
         p.writeInt32(99);
         p.index = 0;
 
-        var got = (Kayit)p.readObject(new Kayit(), checkAttribute);
+        var reused = new Kayit();
+        reused.sozluk["pi"] = "eski";
+        reused.sozluk["eski"] = "x";
+        var got = (Kayit)p.readObject(reused, checkAttribute);
         Assert.Equal(7, got.ic.sayi);
         Assert.Equal("iç", got.ic.ad);
-        Assert.Equal(new[] { 1, 2, 3 }, got.liste);
-        Assert.Equal(3.14, got.sozluk["pi"]);
+        Assert.Equal(new[] { "a", "", "c" }, got.liste);
+        Assert.Equal(new Dictionary<string, string> { ["pi"] = "3.14", ["bos"] = "" }, got.sozluk);
         Assert.Equal(Renk.yesil, got.renk);
         Assert.Equal(checkAttribute ? null : "sır", got.gizli);
         Assert.Equal(99, p.readInt32());

@@ -486,11 +486,12 @@ namespace R.Net
                 {
                     IEnumerable list = (IEnumerable)obj;
                     int count = (int)list.GetType().GetProperty("Count").GetValue(obj, null);
+                    Type genericTypes = list.GetType().GetProperty("Item").PropertyType;
                     writeInt32(count);
 
                     foreach (object item in list)
                     {
-                        writeObject(item, checkAttribute);
+                        writeObject(item ?? CreateObject(genericTypes), checkAttribute);
                     }
 
                     return;
@@ -500,12 +501,13 @@ namespace R.Net
                 {
                     IDictionary dic = (IDictionary)obj;
                     int count = (int)dic.GetType().GetProperty("Count").GetValue(obj, null);
+                    Type[] genericTypes = obj.GetType().GetGenericArguments();
                     writeInt32(count);
 
                     foreach (DictionaryEntry item in dic)
                     {
                         writeObject(item.GetType().GetProperty("Key").GetValue(item, null), checkAttribute);
-                        writeObject(item.GetType().GetProperty("Value").GetValue(item, null), checkAttribute);
+                        writeObject(item.GetType().GetProperty("Value").GetValue(item, null) ?? CreateObject(genericTypes[1]), checkAttribute);
                     }
                     return;
                 }
@@ -914,6 +916,7 @@ namespace R.Net
                 if (type.ToString().StartsWith("System.Collections.Generic.Dictionary"))
                 {
                     IDictionary dic = (IDictionary)obj;
+                    dic.Clear();
                     Type[] genericTypes = obj.GetType().GetGenericArguments(); //Generic [] türlerini al.
                     int count = readInt32();
                     for (int i = 0; i < count; i++)
