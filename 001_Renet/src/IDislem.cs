@@ -30,7 +30,8 @@ namespace Renet
 		/// </summary>
 		public void Sifirla()
 		{
-			id_sira = 0;
+			lock (IdKilit)
+				id_sira = 0;
 		}
 	}
 }

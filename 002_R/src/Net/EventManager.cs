@@ -24,10 +24,10 @@ namespace R.Net
             switch (temp.eventName)
             {
                 case Eventler.connectionComplete:
-                    eventConnectionComplete((bool)temp.obj);
+                    eventConnectionComplete?.Invoke((bool)temp.obj);
                     return null;
                 case Eventler.error:
-                    eventError((string)temp.obj);
+                    eventError?.Invoke((string)temp.obj);
                     return null;
 
                 default:

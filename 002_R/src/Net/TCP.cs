@@ -51,11 +51,13 @@ namespace R.Net
         /// </summary>
         public virtual void Close()
         {
+            if (socket == null)
+                return;
             if (socket.Connected)
             {
                 socket.Shutdown(SocketShutdown.Both);
-                socket.Close();
             }
+            socket.Close();
         }
         /// <summary>
         /// Paket için Send.
