@@ -60,7 +60,7 @@ namespace R
                 if(i<startIndex || i>=endIndex)
                     encrypt[i] = b;
                 else
-                    encrypt[i] = b = (byte)(b ^ keyMap[hint++]);
+                    encrypt[i] = (byte)(b ^ keyMap[hint++]);
             }
 
             return encrypt;

@@ -16,12 +16,10 @@ namespace Renet
 		/// <returns></returns>
 		public int Al()
 		{
-			int id;
 			lock (IdKilit) {
 				// Post-increment hands out the current value, so the first id is 0. The lock keeps
 				// two threads from getting the same id.
-				id = id_sira++;
-				return id;
+				return id_sira++;
 			}
 		}
 

@@ -69,7 +69,7 @@ namespace R.Net
             if (null != eventError)
             {
                 if (unity)
-                    AddEvent(Eventler.error, (object)msj);
+                    AddEvent(Eventler.error, msj);
                 else
                     eventError(msj);
             }
@@ -80,7 +80,7 @@ namespace R.Net
             if (null != eventConnectionComplete)
             {
                 if (unity)
-                    AddEvent(Eventler.connectionComplete, (object)state);
+                    AddEvent(Eventler.connectionComplete, state);
                 else
                     eventConnectionComplete(state);
             }

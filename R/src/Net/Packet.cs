@@ -536,7 +536,7 @@ namespace R.Net
         }
         public T readEnum<T>()
         {
-            T value = ((T)Enum.ToObject(typeof(T), buffer[index]));
+            T value = (T)Enum.ToObject(typeof(T), buffer[index]);
             index++;
             return value;
         }
@@ -701,7 +701,7 @@ namespace R.Net
         public DateTime readDateTime()
         {
             DateTime value = DateTime.FromBinary(BitConverter.ToInt64(buffer, index));
-            index += 8;
+            index += sizeof(Int64);
             return value;
         }
         public DateTime[] readDatetimeArray()
@@ -964,7 +964,7 @@ namespace R.Net
         {
             if (data == null)
             {
-                int packetLengthSize = (addPacketlength) ? 4 : 0;
+                int packetLengthSize = addPacketlength ? sizeof(Int32) : 0;
                 data = new byte[index + packetLengthSize];
                 if (addPacketlength)
                     BitConverter.GetBytes(data.Length).CopyTo(data, 0);

@@ -6,13 +6,11 @@ namespace R.Process
     {
         public static byte[] strigToByte(string value)
         {
-            System.Text.UTF8Encoding ascEnc = new System.Text.UTF8Encoding();
-            return ascEnc.GetBytes(value);
+            return new UTF8Encoding().GetBytes(value);
         }
         public static string byteToString(byte[] deger, int sira, int uzunluk)
         {
-            System.Text.UTF8Encoding ascEnc = new System.Text.UTF8Encoding();
-            return ascEnc.GetString(deger, sira, uzunluk);
+            return new UTF8Encoding().GetString(deger, sira, uzunluk);
         }
     }
 }
