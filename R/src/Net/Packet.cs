@@ -486,12 +486,12 @@ namespace R.Net
                 {
                     IEnumerable list = (IEnumerable)obj;
                     int count = (int)list.GetType().GetProperty("Count").GetValue(obj, null);
-                    Type genericTypes = list.GetType().GetProperty("Item").PropertyType;
+                    Type genericType = list.GetType().GetProperty("Item").PropertyType;
                     writeInt32(count);
 
                     foreach (object item in list)
                     {
-                        writeObject(item ?? CreateObject(genericTypes), checkAttribute);
+                        writeObject(item ?? CreateObject(genericType), checkAttribute);
                     }
 
                     return;
@@ -904,11 +904,11 @@ namespace R.Net
                     IList list = (IList)obj;
                     if (list != null)
                         list.Clear();
-                    Type genericTypes = list.GetType().GetProperty("Item").PropertyType; // Generic['ının türü
+                    Type genericType = list.GetType().GetProperty("Item").PropertyType; // Generic['ının türü
                     int count = readInt32();
                     for (int i = 0; i < count; i++)
                     {
-                        list.Add(readObject(CreateObject(genericTypes), checkAttribute));
+                        list.Add(readObject(CreateObject(genericType), checkAttribute));
                     }
                     return list;
                 }
