@@ -7,30 +7,30 @@ using R.Process;
 using UnityEngine;
 
 /// <summary>
-/// Tüm ipliklerde Send kilitlenmelerinin önüne geçmek için paketi RPC olarak İŞLETMEK sadece read ve write e izin veren yapı oluşturmak için . 3.0
+/// Paketi yalnızca read ve write ile işleyen yapı; amacı Send'in iş parçacıkları arasında kilitlenmesini önlemek. 3.0
 /// </summary>
 namespace R.Net
 {
     /// <summary>
-    /// Uygulamanızda küçük ve büyük veriler arasında sınırlamaya ihtiyac olmadan gonderebilirsiniz.
+    /// Küçük ya da büyük veriyi boyut sınırı olmadan yazıp gönderebileceğiniz paket.
     /// </summary>
     public class Packet: IDisposable
     {
         /// <summary>
-        /// Byte dizisine dönüştürümek için sścedimiz değildir
+        /// buffer yazılan ya da okunan baytları, data ise GetBuffer'ın hazırladığı gönderilecek diziyi tutar.
         /// </summary>
         public byte[] buffer, data;
         /// <summary>
-        /// Yeni paket oluştururkan otomatik uzunluk oalrak işaretler
+        /// Yeni paket oluşturulurken açılır: yazılan veri sığmazsa buffer büyütülür.
         /// </summary>
         public bool autoLength;
         /// <summary>
-        /// Kaçı byte okunması / okunacağını bildirmek için
+        /// buffer içinde sıradaki okuma ya da yazmanın başlayacağı byte.
         /// </summary>
         public int index = 0;
 
         /// <summary>
-        /// isteğe bağlı veri paketleri oluşturun. New'nin tüm dışındaki parametreler.
+        /// Yazmak için boş bir paket oluşturur; buffer gerektikçe büyür.
         /// </summary>
         public Packet()
         {
@@ -39,11 +39,11 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Tamamlanmış tampon ile paketini oluşturun, ilk uzunluğu veri paketi okuyun. Alınan veriler paketleri için
+        /// Alınan verinin bir bölümünü kopyalayarak okunacak bir paket oluşturur.
         /// </summary>
         /// <param name="receiveData">Tüm alınan veri</param>
-        /// <param name="startIndex">Okuma Sı</param>
-        /// <param name="packetLength">büyüklüğünü okunacak</param>
+        /// <param name="startIndex">receiveData içinde paketin başladığı yer</param>
+        /// <param name="packetLength">Paketin byte cinsinden uzunluğu</param>
         internal Packet(byte[] receiveData, int startIndex, int packetLength)
         {
             buffer = new byte[packetLength];
@@ -51,9 +51,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// değeri okunacak /boolean - 1 byte - Beyan kitaplığıdır
+        /// Enum değerini yazar / enum - 1 byte
         /// </summary>
-        /// <param name="value">Enum'un</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeEnum(Enum value)
         {
             byte[] enm = { Convert.ToByte(value) };
@@ -61,9 +61,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// boolean değeri okur /boolean - 1 byte - beyan kitaplığıdır
+        /// bool değerini yazar / bool - 1 byte
         /// </summary>
-        /// <param name="value">Deter dizisi bool</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeBool(bool value)
         {
             byte[] bol = { Convert.ToByte(value) };
@@ -79,9 +79,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Byte değeri okunacak / byte - 1 byte - beyan kitaplığıdır
+        /// Byte değerini yazar / byte - 1 byte
         /// </summary>
-        /// <param name="value">Okunacak değer </param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeByte(Byte value)
         {
             byte[] b = { value };
@@ -94,9 +94,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Int16 değeri okunacak / short - 2 byte - beyan kitaplığıdır
+        /// Int16 değerini yazar / short - 2 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeInt16(Int16 value)
         {
             WriteBuffer(BitConverter.GetBytes(value));
@@ -111,9 +111,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// int değeri okunacaktır / int - 4 byte - beyan kitaplığıdır
+        /// int değerini yazar / int - 4 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeInt32(Int32 value)
         {
             WriteBuffer(BitConverter.GetBytes(value));
@@ -128,9 +128,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// int64 değeri okunacaktır / uzun - 8 byte - beyan kitaplığıdır
+        /// Int64 değerini yazar / long - 8 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeInt64(Int64 value)
         {
             WriteBuffer(BitConverter.GetBytes(value));
@@ -145,9 +145,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Float değere okunacak / kayan - 4 byte - beyan kitaplığıdır
+        /// float değerini yazar / float - 4 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeFloat(float value)
         {
             WriteBuffer(BitConverter.GetBytes(value));
@@ -162,9 +162,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Double değer okunacak / Double - 8 byte - beyan kitaplığıdır
+        /// Double değerini yazar / double - 8 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeDouble(Double value)
         {
             WriteBuffer(BitConverter.GetBytes(value));
@@ -179,9 +179,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Decimel değeri okunacak / ondalık - 8 byte - beyan kitaplığıdır
+        /// Decimal değerini metin olarak yazar / decimal - string olarak 4 + (uzunluk) byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeDecimal(Decimal value)
         {
             writeString(value.ToString());
@@ -196,9 +196,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// char okunacak / Char - 2 byte - beyan kitaplığıdır
+        /// char değerini yazar / char - 2 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeChar(Char value)
         {
             WriteBuffer(BitConverter.GetBytes(value));
@@ -213,9 +213,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// String değeri okunacak / string - 4 + (ps.length) byte - beyan kitaplığıdır
+        /// String değerini UTF-8 olarak yazar / string - 4 + (UTF-8 uzunluğu) byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeString(String value)
         {
             if (value == null)
@@ -238,9 +238,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// VAR DateTime değer / DateTime okunacak - 8 byte - beyan kitaplığıdır
+        /// DateTime değerini Ticks olarak yazar / DateTime - 8 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeDateTime(DateTime value)
         {
             WriteBuffer(BitConverter.GetBytes(value.Ticks));
@@ -255,9 +255,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Vector2 değeri okunacak / Vector2 - (4x2) 8 byte - beyan kitaplığıdır
+        /// Vector2 değerini yazar / Vector2 - (4x2) 8 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeVector2(Vector2 value)
         {
             writeFloat(value.x);
@@ -273,9 +273,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Vector3 değeri okunacak / Vector3 - (4x3) 12 byte - beyan kitaplığıdır
+        /// Vector3 değerini yazar / Vector3 - (4x3) 12 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeVector3(Vector3 value)
         {
             writeFloat(value.x);
@@ -292,9 +292,9 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Vector4 değeri okunacak / Vector4 - (4x4) 16 byte - beyan kitaplığıdır
+        /// Vector4 değerini yazar / Vector4 - (4x4) 16 byte
         /// </summary>
-        /// <param name="value">Okunacak değer</param>
+        /// <param name="value">Yazılacak değer</param>
         public void writeVector4(Vector4 value)
         {
             writeFloat(value.x);
@@ -312,18 +312,18 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Jenerik veri yazıyoruz / Dinamik ralın - beyan kitaplığıdır
+        /// Nesneyi yansıtma ile yazar; [Private] alanlar da yazılır.
         /// </summary>
-        /// <param name="obj">veri yaz</param>
+        /// <param name="obj">Yazılacak nesne</param>
         public void writeObject(object obj)
         {
             writeObject(obj, false);
         }
         /// <summary>
-        /// Jenerik veri yazar / Yansıtmayı kullanarak dinamik akıcı - Yardımcı public özelliğidir.
+        /// Nesneyi yansıtma ile yazar: enum, temel türler ve dizileri, List, Dictionary ve public alanlar.
         /// </summary>
-        /// <param name="obj">zorlu yazar</param>
-        /// <param name="checkAttribute">özniteliğine sahip gönderilen alanlarını görmezden gelir</param>
+        /// <param name="obj">Yazılacak nesne</param>
+        /// <param name="checkAttribute">true ise [Private] özniteliği olan alanlar atlanır</param>
         public void writeObject(object obj, bool checkAttribute)
         {
             if (obj == null)
@@ -757,18 +757,18 @@ namespace R.Net
         }
 
         /// <summary>
-        /// Jenerik veri okuyoruz / Dinamik okuma - beyan kitaplığıdır
+        /// Nesneyi yansıtma ile okur; [Private] alanlar da okunur.
         /// </summary>
-        /// <param name="obj">veri okundu</param>
+        /// <param name="obj">Okunacak türde nesne; alanları okunan değerlerle doldurulur</param>
         public object readObject(object obj)
         {
             return readObject(obj, false);
         }
         /// <summary>
-        /// Jenerik veri okur / Yansıtmayı kullanarak dinamik okuma - Yardımcı public özelliğidir.
+        /// Nesneyi writeObject'in yazdığı sırayla, yansıtma ile okur.
         /// </summary>
-        /// <param name="obj">Zorlu yazar</param>
-        /// <param name="checkAttribute">özellikle alanlarını görmezden</param>
+        /// <param name="obj">Okunacak türde nesne; alanları okunan değerlerle doldurulur</param>
+        /// <param name="checkAttribute">true ise [Private] özniteliği olan alanlar atlanır</param>
         public object readObject(object obj, bool checkAttribute)
         {
             if (obj == null)
@@ -904,7 +904,7 @@ namespace R.Net
                     IList list = (IList)obj;
                     if (list != null)
                         list.Clear();
-                    Type genericType = list.GetType().GetProperty("Item").PropertyType; // Generic['ının türü
+                    Type genericType = list.GetType().GetProperty("Item").PropertyType; // listenin öğe türü
                     int count = readInt32();
                     for (int i = 0; i < count; i++)
                     {
@@ -921,7 +921,7 @@ namespace R.Net
                     int count = readInt32();
                     for (int i = 0; i < count; i++)
                     {
-                        //Add ile ilk Generic örnek ve ardından ile eklenmesine gerek generic ikinci öğe örnek
+                        //önce anahtar, sonra değer okunup eklenir
                         dic.Add(readObject(CreateObject(genericTypes[0]), checkAttribute), readObject(CreateObject(genericTypes[1]), checkAttribute));
                     }
                     return dic;
@@ -943,7 +943,7 @@ namespace R.Net
         }
 
         /// <summary>
-        /// DUFFER bayt dizi içinde veri yazmak decimal dizin.
+        /// Veriyi buffer'a index'ten başlayarak yazar; autoLength açıksa buffer büyütülür.
         /// </summary>
         private void WriteBuffer(byte[] data)
         {
@@ -956,9 +956,9 @@ namespace R.Net
             index += data.Length;
         }
         /// <summary>
-        /// Yalnızca Nesne bayt dizi dönüştür Eğer kullanılmış başka paket.
+        /// Paketi gönderilecek byte dizisine çevirir; dizi ilk çağrıda oluşturulur, sonra aynısı döner.
         /// </summary>
-        /// <param name="addPacketlength">Paket uzunluğunu DUFFER eklemek</param>
+        /// <param name="addPacketlength">true ise başa 4 byte paket uzunluğu eklenir</param>
         /// <returns>Byte array</returns>
         internal byte[] GetBuffer(bool addPacketlength)
         {

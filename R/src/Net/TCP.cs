@@ -6,7 +6,7 @@ using UnityEngine;
 namespace R.Net
 {
     /// <summary>
-    /// Bu sınıf şeyler olay dayalı basit arka planda çalışır. Bu TCP bağlantı bu şekilde ayarları ile oluşturulur
+    /// Olaylarla çalışan, arka planda bağlanıp gönderen basit TCP istemcisi.
     /// </summary>
     public class TCP : EventManager
     {
@@ -47,7 +47,7 @@ namespace R.Net
             ConnectionComplete(true);
         }
         /// <summary>
-        /// Güvenli bir şekilde kapatma için ya da kapat durum olabilir
+        /// Bağlantıyı güvenli bir şekilde kapatır.
         /// </summary>
         public virtual void Close()
         {
@@ -60,9 +60,9 @@ namespace R.Net
             socket.Close();
         }
         /// <summary>
-        /// Paket için Send.
+        /// Paketi uzunluğuyla birlikte gönderir; ilk 6 byte dışındakiler cyrpto ile şifrelenir.
         /// </summary>
-        /// <param name="packet">Veri gönd.</param>
+        /// <param name="packet">Gönderilecek paket</param>
         public void Send(Packet packet)
         {
             try
